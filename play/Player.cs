@@ -17,6 +17,7 @@ public class Player
     {
         this.output = output;
         Application.quitting = false;
+        Input.mousePosition = default;
         Screen.SetResolution(1920, 1080, true);
         output.WriteLine("desktop 1920x1080");
         Engine.sceneBuilders = new Action[] { Scenes.StartMenu, Scenes.Game };
@@ -62,7 +63,9 @@ public class Player
                 case "move":
                 case "click":
                     Input.mousePosition = new Vector3(Number(1), Number(2), 0);
-                    Input.mouseButtonDown = words[0] == "click";
+                    Engine.Step(FrameTime);
+                    if (words[0] == "move") break;
+                    Input.mouseButtonDown = true;
                     Engine.Step(FrameTime);
                     break;
                 case "wheel":
