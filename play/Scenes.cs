@@ -53,11 +53,11 @@ public static class Scenes
         return Engine.Prefab(effect);
     }
 
-    static T WithCollider<T>(GameObject g, T script, float size, string tag = "Untagged")
+    static GameObject WithCollider(GameObject g, float size, string tag = "Untagged")
     {
         g.tag = tag;
         g.AddComponent<Collider2D>().size = new Vector2(size, size);
-        return script;
+        return g;
     }
 
     public static void StartMenu()
@@ -123,16 +123,15 @@ public static class Scenes
         player.PlayerBulletGroup = Make("PlayerBulletGroup").transform;
         for (int type = 1; type <= 5; type++)
         {
-            var net = Make("Web" + type);
-            WithCollider(net, net.AddComponent<WebAttr>(), 2 + type).DisappearTime = 1;
-            Engine.Prefab(net);
+            var net = Engine.Prefab(WithCollider(Make("Web" + type), 2 + type));
+            net.AddComponent<WebAttr>().DisappearTime = 1;
             typeof(PlayerCtrl).GetField("BulletType" + type).SetValue(player, Enumerable.Range(0, 10).Select(level =>
             {
-                var bullet = Make("Bullet" + type + "_" + level);
-                var attr = WithCollider(bullet, bullet.AddComponent<BulletAttr>(), 0.5f);
+                var bullet = Engine.Prefab(WithCollider(Make("Bullet" + type + "_" + level), 0.5f));
+                var attr = bullet.AddComponent<BulletAttr>();
                 attr.Speed = 15;
                 attr.WebPrefabs = net;
-                return Engine.Prefab(bullet);
+                return bullet;
             }).ToArray());
         }
 
@@ -149,8 +148,7 @@ public static class Scenes
         Make("SuperFishsTip", canvas, 118, 500, true).AddComponent<SuperFishsTipMove>();
 
         // The field is 40 x 20 units, the borders just outside it; fish start inside, facing in.
-        var collector = Make("GetGold", null, -14, -9);
-        WithCollider(collector, collector.AddComponent<GoldDisappear>(), 1);
+        WithCollider(Make("GetGold", null, -14, -9), 1).AddComponent<GoldDisappear>();
         foreach (var (x, y, w, h) in new[] { (-19.5f, 0f, 1f, 22f), (19.5f, 0f, 1f, 22f), (0f, 10.5f, 40f, 1f), (0f, -10.5f, 40f, 1f) })
         {
             var border = Make("Border", null, x, y);
@@ -170,14 +168,13 @@ public static class Scenes
         }).ToArray();
 
         var die = Engine.Prefab(Make("FishDie"));
-        var coin = Make("Gold");
-        WithCollider(coin, coin.AddComponent<Ef_GoldMove>(), 0.5f, "Gold");
-        Engine.Prefab(coin);
+        var coin = Engine.Prefab(WithCollider(Make("Gold"), 0.5f, "Gold"));
+        coin.AddComponent<Ef_GoldMove>();
         var item = Effect("Item_Ef");
         fishes.FishPrefabs = Enumerable.Range(0, 18).Select(kind =>
         {
-            var fish = Make("Fish" + kind);
-            var attr = WithCollider(fish, fish.AddComponent<FishAttr>(), 1 + kind / 6, "Fish");
+            var fish = Engine.Prefab(WithCollider(Make("Fish" + kind), 1 + kind / 6, "Fish"));
+            var attr = fish.AddComponent<FishAttr>();
             attr.MaxNum = 10 - kind / 3;
             attr.MaxSpeed = 8 - kind / 4;
             attr.FishHp = attr.FishExp = 10 * (kind + 1);
@@ -186,7 +183,7 @@ public static class Scenes
             attr.FishGoldPrefabs = coin;
             fish.AddComponent<SpriteRenderer>().sprite = new Sprite { name = fish.name };
             if (kind % 3 == 2) fish.AddComponent<Ef_PlayEf>().EffectPrefabs = new[] { item };
-            return Engine.Prefab(fish);
+            return fish;
         }).ToArray();
 
         var water = Make("Water");
