@@ -105,15 +105,20 @@ public class Player
         AudioSource.played.Clear();
     }
 
+    /// <summary>The object's turn about z, in degrees.</summary>
+    public static float Angle(GameObject g)
+    {
+        Vector3 right = g.transform.rotation * Vector3.right;
+        return MathF.Atan2(right.y, right.x) * 180 / MathF.PI;
+    }
+
     void Show(string name)
     {
         var found = Engine.objects.Where(g => g.name == name).ToList();
         if (found.Count == 0) output.WriteLine("no object " + name);
         foreach (var g in found)
         {
-            Vector3 right = g.transform.rotation * Vector3.right;
-            output.Write($"{name}: {(g.activeInHierarchy ? "active" : "hidden")} at {g.transform.position}, " +
-                $"angle {MathF.Atan2(right.y, right.x) * 180 / MathF.PI:0.#}");
+            output.Write($"{name}: {(g.activeInHierarchy ? "active" : "hidden")} at {g.transform.position}, angle {Angle(g):0.#}");
             if (g.GetComponent<Text>() is Text text) output.Write(", text " + text.text);
             if (g.GetComponent<Image>() is Image image) output.Write(", sprite " + image.sprite?.name);
             if (g.GetComponent<Slider>() is Slider slider) output.Write($", value {slider.value:0.###}");

@@ -28,9 +28,9 @@ public class GameSceneTests
     public void TheCannonTurnsTowardTheMouse()
     {
         Do("move 1000 500");
-        Assert.True(Angle(Ctrl.PlayerPao[0]) < -0.1f);
+        Assert.True(Player.Angle(Ctrl.PlayerPao[0]) < -6);
         Do("move 200 500");
-        Assert.True(Angle(Ctrl.PlayerPao[0]) > 0.1f);
+        Assert.True(Player.Angle(Ctrl.PlayerPao[0]) > 6);
     }
 
     [Fact]

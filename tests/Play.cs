@@ -33,10 +33,4 @@ static class Play
     public static CreateFish Fishes => GameObject.Find("ScriptHolder").GetComponent<CreateFish>();
     public static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
     public static GameObject[] Named(string name) => Engine.objects.Where(g => g.name == name && g.activeInHierarchy).ToArray();
-
-    public static float Angle(GameObject g)
-    {
-        Vector3 right = g.transform.rotation * Vector3.right;
-        return System.MathF.Atan2(right.y, right.x);
-    }
 }
