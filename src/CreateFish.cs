@@ -101,11 +101,10 @@ public class CreateFish : MonoBehaviour
 
         if (RoutHoodIndex == 0)
         {
-            // Arguments bind by position: 4 becomes the fish count, 6 the speed, -25 the turn rate
-            // and the last value the heading offset.
-            StartCoroutine(CreateTrunSuperFishs(CreatePosIndex1, FishPrefabsIndex, AngSpeed, Speed, FishAngOffset, 0));
-            StartCoroutine(CreateTrunSuperFishs(CreatePosIndex2, FishPrefabsIndex, AngSpeed, Speed, FishAngOffset, 45));
-            StartCoroutine(CreateTrunSuperFishs(CreatePosIndex3, FishPrefabsIndex, AngSpeed, Speed, FishAngOffset, 45));
+            // The last value is each column's heading offset.
+            StartCoroutine(CreateTrunSuperFishs(CreatePosIndex1, FishPrefabsIndex, Num, Speed, AngSpeed, 0));
+            StartCoroutine(CreateTrunSuperFishs(CreatePosIndex2, FishPrefabsIndex, Num, Speed, AngSpeed, 45));
+            StartCoroutine(CreateTrunSuperFishs(CreatePosIndex3, FishPrefabsIndex, Num, Speed, AngSpeed, 45));
         }
     }
 

@@ -113,6 +113,7 @@ public class SuperFishsTipMove : MonoBehaviour
                 // Resetting the timer first ends the banner logic, so the flag is not set again.
                 CreatFishTime = CreatSuperFishCount;
                 Display = DisplayTimeCount;
+                MovePos = MoveEnd;
                 SuperFishTime = SuperFishsTimeCount;
                 GameObject.Find("ScriptHolder").GetComponent<CreateFish>().isSuperFishsTime = false;
                 // Resuming normal waves also spawns a second wave effect.

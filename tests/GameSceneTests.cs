@@ -145,15 +145,18 @@ public class GameSceneTests
             {
                 Assert.InRange(int.Parse(fish.name[4..^7]), 9, 17);
                 Assert.Contains(points, p => (p - fish.transform.position).magnitude < 0.2f);
-                Assert.NotNull(fish.GetComponent<Ef_ObjectTrun>());
+                Assert.Equal(4, fish.GetComponent<Ef_ObjectTrun>().Speed);
             }
         }
         Assert.True(seen.Count(g => g.tag == "Fish") > 50);
+        Assert.Contains(seen, g => g.tag == "Fish" && g.GetComponent<SpriteRenderer>().sortingOrder == g.GetComponent<FishAttr>().MaxNum - 1);
         Assert.False(Fishes.isSuperFishsTime);
         Assert.InRange(SuperFishsTipMove.SuperFish.CreatFishTime, 230, 240);
         Assert.Single(Named("SeaWave_Ef(Clone)"));
         Do("wait 6");
         Assert.Contains(Engine.objects, g => g.tag == "Fish" && seen.Add(g));
+        Do("wait " + (int)SuperFishsTipMove.SuperFish.CreatFishTime, "wait 2");
+        Assert.True(banner.localPosition == new Vector3(118, 213, 0));
     }
 
     [Fact]
