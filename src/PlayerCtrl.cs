@@ -196,7 +196,7 @@ public class PlayerCtrl : MonoBehaviour
     /// <summary>
     /// 船员玩家等级名称
     /// </summary>
-    string[] LvNmae = { "学徒", " 渔夫", "水手", "大副", "船长", "维京人", "两栖怪鱼", "北海巨妖", "海妖塞壬", "涅柔斯", "深海阎王", "波塞冬" };
+    string[] LvName = { "学徒", " 渔夫", "水手", "大副", "船长", "维京人", "两栖怪鱼", "北海巨妖", "海妖塞壬", "涅柔斯", "深海阎王", "波塞冬" };
     #endregion
 
     /// <summary>
@@ -275,11 +275,11 @@ public class PlayerCtrl : MonoBehaviour
         // Level 110 and above all show the last name.
         if (Lv / 10 < 11)
         {
-            LvNameText.text = LvNmae[Lv / 10];
+            LvNameText.text = LvName[Lv / 10];
         }
         else
         {
-            LvNameText.text = LvNmae[11];
+            LvNameText.text = LvName[11];
         }
         //小时间 十位和个位显示
         SmallTimeCountText.text = (int)SmallTime / 10 + " " + (int)SmallTime % 10;
@@ -332,17 +332,17 @@ public class PlayerCtrl : MonoBehaviour
                 Fire.transform.rotation = PlayerPao[PaoLv].transform.rotation;
                 FireMusic.GetComponent<AudioSource>().Play();
 
-                GameObject PlayerBool = Instantiate(Bullet[BulletTypeIndex]);
-                PlayerBool.transform.SetParent(PlayerBulletGroup, false);
+                GameObject PlayerBullet = Instantiate(Bullet[BulletTypeIndex]);
+                PlayerBullet.transform.SetParent(PlayerBulletGroup, false);
                 //子弹旋转制不像素位置
-                PlayerBool.transform.position = PlayerPao[PaoLv].transform.Find("FirePos").transform.position;
-                PlayerBool.transform.rotation = PlayerPao[PaoLv].transform.Find("FirePos").transform.rotation;
+                PlayerBullet.transform.position = PlayerPao[PaoLv].transform.Find("FirePos").transform.position;
+                PlayerBullet.transform.rotation = PlayerPao[PaoLv].transform.Find("FirePos").transform.rotation;
 
-                Ef_ObjectMove Move = PlayerBool.AddComponent<Ef_ObjectMove>();
-                Move.Speed = PlayerBool.GetComponent<BulletAttr>().Speed;
+                Ef_ObjectMove Move = PlayerBullet.AddComponent<Ef_ObjectMove>();
+                Move.Speed = PlayerBullet.GetComponent<BulletAttr>().Speed;
                 Move.Direction = Vector3.up;
                 // Damage equals the coin cost of the shot.
-                PlayerBool.GetComponent<BulletAttr>().Attack = ShootMoney[PaoLv];
+                PlayerBullet.GetComponent<BulletAttr>().Attack = ShootMoney[PaoLv];
             }
             else
             {
