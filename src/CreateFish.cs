@@ -47,9 +47,9 @@ public class CreateFish : MonoBehaviour
         // MaxSpeed 8 gives a speed of 4 to 7.
         int Speed = Random.Range(MaxSpeed / 2, MaxSpeed);
         // Either 0 (straight) or 1 (turning), with equal chance.
-        int RoutHoodIndex = Random.Range(0, 2);
+        int RouteIndex = Random.Range(0, 2);
         //直线还是曲线
-        if (RoutHoodIndex == 0)
+        if (RouteIndex == 0)
         {
             // Heading offset in degrees, from -22 to 21.
             int FishAngOffset = Random.Range(-22, 22);
@@ -96,10 +96,10 @@ public class CreateFish : MonoBehaviour
         int Num = FishPrefabs[FishPrefabsIndex].GetComponent<FishAttr>().MaxNum;
         int Speed = 6;
         int AngSpeed = 4;
-        int RoutHoodIndex = 0;//只生成旋转类型的超级鱼
+        int RouteIndex = 0;//只生成旋转类型的超级鱼
         int FishAngOffset = -25;
 
-        if (RoutHoodIndex == 0)
+        if (RouteIndex == 0)
         {
             // The last value is each column's heading offset.
             StartCoroutine(CreateTrunSuperFishs(CreatePosIndex1, FishPrefabsIndex, Num, Speed, AngSpeed, 0));

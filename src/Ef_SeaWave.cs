@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class Ef_SeaWave : MonoBehaviour
 {
-    private Vector3 temp = new Vector3();
+    private Vector3 target = new Vector3();
 
     void Start()
     {
         // Target is the start position mirrored through the world origin.
-        temp = -transform.position;
+        target = -transform.position;
     }
 
     void Update()
     {
-        transform.position = Vector3.MoveTowards(transform.position, temp, 10 * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, target, 10 * Time.deltaTime);
     }
 }
