@@ -97,7 +97,6 @@ public class CreateFish : MonoBehaviour
         int Speed = 6;
         int AngSpeed = 4;
         int RouteIndex = 0;//只生成旋转类型的超级鱼
-        int FishAngOffset = -25;
 
         if (RouteIndex == 0)
         {

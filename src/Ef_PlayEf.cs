@@ -10,7 +10,7 @@ public class Ef_PlayEf : MonoBehaviour
         foreach (var Ef in EffectPrefabs)
         {
             // Each effect is spawned at its prefab's own position and is not parented.
-            GameObject effect = Instantiate(Ef);
+            Instantiate(Ef);
 
             // The gold sound restarts once per prefab, so several prefabs share a single sound.
             PlayerCtrl.UIAttr.Ef_GoldMusic.GetComponent<AudioSource>().Play();

@@ -322,7 +322,7 @@ public class PlayerCtrl : MonoBehaviour
                 }
                 int BulletTypeIndex = Lv / 10;
                 // Caps the index at 9, so every BulletType array needs 10 entries.
-                BulletTypeIndex = Lv / 10 > 9 ? BulletTypeIndex = 9 : BulletTypeIndex;
+                BulletTypeIndex = Lv / 10 > 9 ? 9 : BulletTypeIndex;
 
                 // The cost is taken before the bullet spawns, using the same PaoLv as the damage.
                 PlayerGold -= ShootMoney[PaoLv];
@@ -335,8 +335,8 @@ public class PlayerCtrl : MonoBehaviour
                 GameObject PlayerBullet = Instantiate(Bullet[BulletTypeIndex]);
                 PlayerBullet.transform.SetParent(PlayerBulletGroup, false);
                 //子弹旋转制不像素位置
-                PlayerBullet.transform.position = PlayerPao[PaoLv].transform.Find("FirePos").transform.position;
-                PlayerBullet.transform.rotation = PlayerPao[PaoLv].transform.Find("FirePos").transform.rotation;
+                PlayerBullet.transform.position = PlayerPao[PaoLv].transform.Find("FirePos").position;
+                PlayerBullet.transform.rotation = PlayerPao[PaoLv].transform.Find("FirePos").rotation;
 
                 Ef_ObjectMove Move = PlayerBullet.AddComponent<Ef_ObjectMove>();
                 Move.Speed = PlayerBullet.GetComponent<BulletAttr>().Speed;
