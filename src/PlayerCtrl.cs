@@ -169,12 +169,12 @@ public class PlayerCtrl : MonoBehaviour
     /// <summary>
     /// 玩家转动倒计时
     /// </summary>
-    public float BigTime = 240;
+    public float BigTime = BigCountDown;
 
     /// <summary>
     /// 玩家游戏币倒计时
     /// </summary>
-    public float SmallTime = 60;
+    public float SmallTime = SmallCountDown;
 
     /// <summary>
     /// 颜色备份

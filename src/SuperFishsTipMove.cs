@@ -16,17 +16,17 @@ public class SuperFishsTipMove : MonoBehaviour
     /// <summary>
     /// 超级鱼群来袭时间
     /// </summary>
-    public float CreatFishTime = 240;
+    public float CreatFishTime = CreatSuperFishCount;
 
     /// <summary>
     /// 超级鱼种停留时间
     /// </summary>
-    public float Display = 7;
+    public float Display = DisplayTimeCount;
 
     /// <summary>
     /// 超级鱼群存在时间
     /// </summary>
-    public float SuperFishTime = 60;
+    public float SuperFishTime = SuperFishsTimeCount;
 
     /// <summary>
     /// 超级鱼群存在时间重置 常量为60
