@@ -41,9 +41,7 @@ public class NameListMove : MonoBehaviour
 
     void Update()
     {
-        /// <summary>
-        /// 名单移动
-        /// </summary>
+        //名单移动
         if (MovePos == MoveEnd)
         {
             if (NameList.activeSelf && NameList.transform.position != MovePos)
