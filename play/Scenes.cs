@@ -156,14 +156,14 @@ public static class Scenes
             border.AddComponent<Collider2D>().size = new Vector2(w, h);
         }
         fishes.Fish = Make("Fish").transform;
-        fishes.CreatePositions = new[]
+        fishes.CreatePositions = new (int x, int y, int angle)[]
         {
             (-17, -6, 0), (-17, -2, 0), (-17, 2, 0), (-17, 6, 0), (17, -6, 180), (17, -2, 180), (17, 2, 180), (17, 6, 180),
             (-12, 8, -90), (-6, 8, -90), (0, 8, -90), (6, 8, -90), (12, 8, -90), (-12, -8, 90), (-6, -8, 90), (6, -8, 90), (12, -8, 90),
         }.Select((p, i) =>
         {
-            var point = Make("CreatePos" + i, fishes.Fish, p.Item1, p.Item2).transform;
-            point.localRotation = Quaternion.Euler(0, 0, p.Item3);
+            var point = Make("CreatePos" + i, fishes.Fish, p.x, p.y).transform;
+            point.localRotation = Quaternion.Euler(0, 0, p.angle);
             return point;
         }).ToArray();
 
